@@ -24,6 +24,19 @@ using System;
 		}
 		
 		
+		// Splits the agent's local name at its last '-': "base-3" sets "myBaseName" to "base" and
+		// "myNumber" to "3". A name without '-' sets neither.
+		public static void parseAgentName(jade.core.Agent agent, jade.util.BasicProperties prop)
+		{
+			System.String name = agent.getLocalName();
+			int dash = name.LastIndexOf('-');
+			if (dash >= 0)
+			{
+				prop.setProperty("myBaseName", name.Substring(0, dash));
+				prop.setProperty("myNumber", name.Substring(dash + 1));
+			}
+		}
+		
 		// used in time measurments
 		public static long currentTimeMillis()
 		{
