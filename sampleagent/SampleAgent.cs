@@ -202,6 +202,7 @@ namespace sampleagent
                     }
 
                     // After a tick, wait a full cyclePeriod before the next check.
+                    dueTime = currentTime + cyclePeriod;
                     block(cyclePeriod);
                 }
                 else

@@ -56,6 +56,8 @@ namespace sampleagent.tests
             string seen = run(new[] { "ring-2:last,block=300", "ring-1:block=300", "ring-0:first,block=300" }, 2400);
             Assert.Contains("ring-0 << [ring-2]=2", seen);
             Assert.Contains("ring-0 >>[ring-1]=3", seen);
+            // One tick a block, not one at each message that wakes the agent.
+            Assert.InRange(seen.Split("ring-1 wait[").Length - 1, 1, 2400 / 300 + 3);
         }
     }
 }
