@@ -1,5 +1,4 @@
 using System;
-using System.Text;
 using jade.core;
 using jade.core.behaviours;
 using jade.util;
@@ -32,7 +31,7 @@ namespace sampleagent
         /// </summary>
         public override void setup()
         {
-            System.Console.Out.WriteLine(new StringBuilder().Append("Starting agent: ").Append(getLocalName()).ToString());
+            System.Console.Out.WriteLine("Starting agent: " + getLocalName());
             // Parsed arguments are stored before any behaviour is created, because TickAgent reads
             // "block" from them in its constructor.
             properties = new BasicProperties((string[])getArguments());            
